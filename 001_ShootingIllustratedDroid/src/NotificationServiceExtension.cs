@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using AndroidX.Annotations;
 
+[assembly: MetaData("com.pushwoosh.notification_service_extension", Value = "org.selnono.shootingillustrated.NotificationServiceExtension")]
+
 namespace ShootingIllustrated.Droid
 {
     [Android.Runtime.Register("org/selnono/shootingillustrated/NotificationServiceExtension")]

@@ -7,6 +7,7 @@ using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 using SELNONO.Apps.Core.Data;
 using SELNONO.Apps.Core.ViewModels;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 
 namespace ShootingIllustrated
 {

@@ -1,0 +1,8 @@
+using FFImageLoading.Forms;
+
+namespace SELNONO.Apps.Core.UI
+{
+    public class ArticleImage : CachedImage
+    {
+    }
+}
