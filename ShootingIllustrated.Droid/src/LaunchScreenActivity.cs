@@ -16,8 +16,7 @@ namespace ShootingIllustrated.Droid
             base.OnCreate(savedInstanceState);
 
             // Hands off to MainActivity and finishes so Back does not return to the splash.
-            Intent intent = new Intent(this, typeof(MainActivity));
-            StartActivity(intent);
+            StartActivity(new Intent(this, typeof(MainActivity)));
 
             Finish();
         }

@@ -32,13 +32,13 @@ namespace ShootingIllustrated.Droid
         [MainThread]
         private bool HandlePush(PushMessage message)
         {
-            // PushMessage is not awaited, so this only catches synchronous failures; later
+            // OpenArticleAsync is not awaited, so this only catches synchronous failures; later
             // exceptions from the delayed task are not seen here.
             try
             {
                 // The app title header means the article title is in the body; otherwise the
                 // header is the title.
-                this.PushMessage(message.Header == "Shooting Illustrated" ? message.Message : message.Header);
+                this.OpenArticleAsync(message.Header == "Shooting Illustrated" ? message.Message : message.Header);
             }
             catch (System.Exception)
             {
@@ -50,7 +50,7 @@ namespace ShootingIllustrated.Droid
             return false;
         }
 
-        private async Task PushMessage(string title)
+        private async Task OpenArticleAsync(string title)
         {
             // Waits a second so the Forms app and its MainPage can be ready when launched from a
             // tap.
@@ -59,10 +59,9 @@ namespace ShootingIllustrated.Droid
             {
                 if (Xamarin.Forms.Application.Current.MainPage != null)
                 {
-                    if (Xamarin.Forms.Application.Current.MainPage is MainPage)
+                    if (Xamarin.Forms.Application.Current.MainPage is MainPage mainPage)
                     {
-                        (Xamarin.Forms.Application.Current.MainPage as MainPage)
-                            .OpenArticle(title.ToString());
+                        mainPage.OpenArticle(title);
                     }
                 }
             }

@@ -37,19 +37,19 @@ namespace ShootingIllustrated
         {
             (BindingContext as MainViewModel).RefreshItemsCommand.Execute(null);
         }
-        protected async void OpenUrl(System.Object sender, EventArgs args)
+        protected async void OpenUrl(object sender, EventArgs args)
         {
             // The tap's CommandParameter must be an absolute URI string; a null parameter or
             // relative text throws here.
-            await Xamarin.Essentials.Launcher.OpenAsync(new Uri((((args as TappedEventArgs).Parameter).ToString())));
+            await Xamarin.Essentials.Launcher.OpenAsync(new Uri((args as TappedEventArgs).Parameter.ToString()));
         }
-        protected async void OpenArticle(System.Object sender, EventArgs args)
+        protected async void OpenArticle(object sender, EventArgs args)
         {
             if (!articleOpened)
             {
                 articleOpened = true;
                 ArticleViewer articleViewer = new ArticleViewer((args as TappedEventArgs).Parameter as RSSItem);
-                articleViewer.Disappearing += (sender2, e2) =>
+                articleViewer.Disappearing += (viewer, e) =>
                  {
                      articleOpened = false;
                  };
@@ -61,10 +61,10 @@ namespace ShootingIllustrated
         {
             // Blocks on Result until the lookup finishes; a missing title yields null and opens
             // nothing.
-            var x = (BindingContext as MainViewModel).dataSource.FindItemByTitle(title).Result;
-            if (x != null)
+            var item = (BindingContext as MainViewModel).dataSource.FindItemByTitle(title).Result;
+            if (item != null)
             {
-                await Navigation.PushModalAsync(new NavigationPage(new ArticleViewer(x.Link)), false);
+                await Navigation.PushModalAsync(new NavigationPage(new ArticleViewer(item.Link)), false);
             }
         }
     }
